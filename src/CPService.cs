@@ -7,10 +7,12 @@ using System.Net.Mail;
 using System.IO;
 using System.Net;
 using System.Reflection;
+using System.ServiceModel;
 using System.Web.Hosting;
 
 namespace EltaNor
 {
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     public class CPService : ICPService1
     {
         SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["eltaNorConnectionString"].ToString());
