@@ -29,23 +29,15 @@ namespace EltaNor.Tests
             return rows.EnumerateArray().Select(r => r.GetProperty(name).GetString()).ToArray();
         }
 
-        static long Insert(string sql, params object[] values)
+        // Runs one statement with @p0, @p1... bound to values: a SELECT's first value, else the new row's id.
+        static long Sql(string sql, params object[] values)
         {
             using var conn = new MySqlConnection(Database);
             conn.Open();
             using var cmd = new MySqlCommand(sql, conn);
             for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
-            cmd.ExecuteNonQuery();
-            return cmd.LastInsertedId;
-        }
-
-        static long Count(string sql, params object[] values)
-        {
-            using var conn = new MySqlConnection(Database);
-            conn.Open();
-            using var cmd = new MySqlCommand(sql, conn);
-            for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
-            return Convert.ToInt64(cmd.ExecuteScalar());
+            object result = cmd.ExecuteScalar();
+            return result == null ? cmd.LastInsertedId : Convert.ToInt64(result);
         }
 
         static string NewEmail()
@@ -63,8 +55,8 @@ namespace EltaNor.Tests
         public void ContactUsListsTheProjectsEntries()
         {
             int project = Rnd.Next(100000, 999999);
-            long first = Insert("INSERT INTO contact_us (projectid, title, description) VALUES (@p0, 'Sales', 'Call 020 555 0101')", project);
-            Insert("INSERT INTO contact_us (projectid, title, description) VALUES (@p0, 'Site office', 'Plot 4, Hinjewadi')", project);
+            long first = Sql("INSERT INTO contact_us (projectid, title, description) VALUES (@p0, 'Sales', 'Call 020 555 0101')", project);
+            Sql("INSERT INTO contact_us (projectid, title, description) VALUES (@p0, 'Site office', 'Plot 4, Hinjewadi')", project);
 
             var rows = Get("GetContactUsjson?projectid=" + project);
             Assert.Equal(new[] { "Sales", "Site office" }, Field(rows, "title"));
@@ -77,8 +69,8 @@ namespace EltaNor.Tests
         {
             int project = Rnd.Next(100000, 999999);
             string year = Rnd.Next(3000, 9000).ToString();
-            Insert("INSERT INTO construction_status (projectid, title, description, image, month, year) VALUES (@p0, 'Slab', 'Level 3 cast', 'slab.jpg', '5', @p1)", project, year);
-            Insert("INSERT INTO construction_status (projectid, title, description, image, month, year) VALUES (@p0, 'Paint', 'Facade', 'paint.jpg', '6', @p1)", project, year);
+            Sql("INSERT INTO construction_status (projectid, title, description, image, month, year) VALUES (@p0, 'Slab', 'Level 3 cast', 'slab.jpg', '5', @p1)", project, year);
+            Sql("INSERT INTO construction_status (projectid, title, description, image, month, year) VALUES (@p0, 'Paint', 'Facade', 'paint.jpg', '6', @p1)", project, year);
 
             Assert.Contains(year, Field(Get("GetContructionYearjson"), "year"));
             var update = Get($"GetContructionStatusjson?projectid={project}&year={year}&month=5").EnumerateArray().Single();
@@ -94,10 +86,10 @@ namespace EltaNor.Tests
         public void AddressListsFollowCountryAndState()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
-            long country = Insert("INSERT INTO countries (Country) VALUES (@p0)", "Country " + tag);
-            long state = Insert("INSERT INTO states (CountryId, Statename) VALUES (@p0, @p1)", country, "State A " + tag);
-            Insert("INSERT INTO states (CountryId, Statename) VALUES (@p0, @p1)", country, "State B " + tag);
-            long city = Insert("INSERT INTO cities (StateId, City) VALUES (@p0, @p1)", state, "City " + tag);
+            long country = Sql("INSERT INTO countries (Country) VALUES (@p0)", "Country " + tag);
+            long state = Sql("INSERT INTO states (CountryId, Statename) VALUES (@p0, @p1)", country, "State A " + tag);
+            Sql("INSERT INTO states (CountryId, Statename) VALUES (@p0, @p1)", country, "State B " + tag);
+            long city = Sql("INSERT INTO cities (StateId, City) VALUES (@p0, @p1)", state, "City " + tag);
 
             var countries = Get("GetCountryjson");
             Assert.Contains(countries.EnumerateArray(), c => c.GetProperty("CountryId").GetString() == country.ToString()
@@ -115,7 +107,7 @@ namespace EltaNor.Tests
         public void GetEmplFindsARegisteredEmail()
         {
             string email = NewEmail();
-            Insert("INSERT INTO empanelment (name, email) VALUES ('Ravi Kulkarni', @p0)", email);
+            Sql("INSERT INTO empanelment (name, email) VALUES ('Ravi Kulkarni', @p0)", email);
 
             var row = Get("GetEmpl?Email=" + email).EnumerateArray().Single();
             Assert.Equal(email, row.GetProperty("Email").GetString());
@@ -126,7 +118,7 @@ namespace EltaNor.Tests
         public void GetPasswordAnswersTheChangedPassword()
         {
             string email = NewEmail();
-            Insert("INSERT INTO empanelment (name, email, password) VALUES ('Meera Joshi', @p0, 'old-pass')", email);
+            Sql("INSERT INTO empanelment (name, email, password) VALUES ('Meera Joshi', @p0, 'old-pass')", email);
 
             Assert.Equal(new[] { "success" }, Field(Get($"ChangePassword?userid={email}&newpwd=new-pass-7"), "status"));
             var row = Get("GetPassword?userid=" + email).EnumerateArray().Single();
@@ -144,6 +136,59 @@ namespace EltaNor.Tests
             Assert.Equal(new[] { "Fail" }, Field(Get("GetEmpl?Email=" + email), "status"));
             Assert.Equal(new[] { "fail" }, Field(Get($"ChangePassword?userid={email}&newpwd=x"), "status"));
             Assert.Equal(new[] { "fail" }, Field(Get("GetPassword?userid=" + email), "status"));
+        }
+
+        [Fact]
+        public void InsertEmplStoresThePartnerAndMailsTheReviewers()
+        {
+            string email = NewEmail(), tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            string docs = Path.Combine(Root, "src", "images", "EmplDocs");
+            string[] files = { "pan-" + tag + ".pdf", "rera-" + tag + ".pdf", "gst-" + tag + ".pdf" };
+            foreach (string file in files) File.WriteAllText(Path.Combine(docs, file), "scan of " + file);
+            string body = JsonSerializer.Serialize(new
+            {
+                Company_Name = "Acme Realty", entity_type = "LLP", Name = "Asha Rao", Mobile = "9800000001", Email = email,
+                communication_address = "1 MG Road, Pune", registered_address = "2 FC Road, Pune", Pan_No = "ABCDE1234F",
+                pancerti = files[0], Billing_City = "Pune", Registered_City = "Pune", Communication_City = "Pune",
+                ReraDoc = new[] { new { state = "MH", rerano = "P52100012345", reracerti = files[1] } },
+                GstDoc = new[] { new { state = "MH", gstno = "27ABCDE1234F1Z5", gstcerti = files[2] } }
+            });
+
+            var answer = Http.PostAsync(Service + "InsertEmpl", new StringContent(body, Encoding.UTF8, "application/json")).Result;
+            Assert.Equal("\"success\"", answer.Content.ReadAsStringAsync().Result);
+            long id = Sql("SELECT EmplID FROM empanelment WHERE email = @p0 AND pancerti = @p1 AND Billing_City = 'Pune'", email, files[0]);
+            Assert.Equal(1, Sql("SELECT COUNT(*) FROM empl_rera_docs WHERE EmplID = @p0 AND rerano = 'P52100012345' AND reracerti = @p1", id, files[1]));
+            Assert.Equal(1, Sql("SELECT COUNT(*) FROM empl_gst_docs WHERE EmplID = @p0 AND gstno = '27ABCDE1234F1Z5' AND gstcerti = @p1", id, files[2]));
+
+            string mail = MailsTo(email).Single();
+            Assert.Contains("Subject: CP Documents", mail);
+            foreach (string reviewer in new[] { "reviewer.one@partners.example", "reviewer.two@partners.example", "support.one@vendor.example",
+                "support.two@vendor.example", "support.three@mail.example", "support.four@mail.example" })
+                Assert.Contains(reviewer, mail.Substring(0, mail.IndexOf("Subject:")));
+            foreach (string value in new[] { "Asha Rao", "9800000001", "Acme Realty", "LLP", "1 MG Road, Pune", "2 FC Road, Pune", "ABCDE1234F" })
+                Assert.Contains(value, mail);
+            foreach (string file in files)
+            {
+                Assert.Contains("filename=" + file, mail);
+                Assert.Contains(Convert.ToBase64String(Encoding.UTF8.GetBytes("scan of " + file)), mail);
+            }
+        }
+
+        [Fact]
+        public void ForgotPasswordMailsThePartnerOrFails()
+        {
+            string email = NewEmail(), unknown = NewEmail();
+            Sql("INSERT INTO empanelment (name, email, password) VALUES ('Kiran Patil', @p0, 'kp-pass-42')", email);
+
+            var row = Get("ForgotPassword?Email=" + email).EnumerateArray().Single();
+            Assert.Equal("success", row.GetProperty("status").GetString());
+            string mail = MailsTo(email).Single();
+            Assert.Contains("To: " + email, mail);
+            Assert.Contains("Kiran Patil", mail);
+            Assert.Contains("kp-pass-42", mail);
+
+            Assert.Equal(new[] { "fail" }, Field(Get("ForgotPassword?Email=" + unknown), "status"));
+            Assert.Empty(MailsTo(unknown));
         }
     }
 }
