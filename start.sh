@@ -6,7 +6,7 @@ set -e
 cd "$(dirname "$0")"
 ROOT=$PWD
 missing=""
-for p in mono-complete mono-fastcgi-server4 nginx-light mariadb-server python3-aiosmtpd ca-certificates-mono openssl; do
+for p in mono-complete mono-fastcgi-server4 nginx-light mariadb-server curl python3-aiosmtpd ca-certificates-mono openssl; do
   dpkg -s $p > /dev/null 2>&1 || missing="$missing $p"
 done
 if [ -n "$missing" ]; then
@@ -22,12 +22,14 @@ mariadb eltanor < db/schema.sql
 grep -q ' smtp.office365.com' /etc/hosts || echo '127.0.0.1 smtp.office365.com' >> /etc/hosts
 if [ ! -f stubs/tls/server.crt ]; then
   mkdir -p stubs/tls && cd stubs/tls
-  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj '/CN=EltaNor test mail CA' -keyout ca.key -out ca.crt
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=EltaNor test mail CA $(date +%s)" -keyout ca.key -out ca.crt
   openssl req -newkey rsa:2048 -nodes -subj '/CN=smtp.office365.com' -keyout server.key -out server.csr
   openssl x509 -req -in server.csr -CA ca.crt -CAkey ca.key -CAcreateserial -days 3650 -out server.crt \
     -extfile <(echo 'subjectAltName=DNS:smtp.office365.com')
-  cp ca.crt /usr/local/share/ca-certificates/eltanor-mail-ca.crt && update-ca-certificates
   cd "$ROOT"
+fi
+if ! cmp -s stubs/tls/ca.crt /usr/local/share/ca-certificates/eltanor-mail-ca.crt; then
+  cp stubs/tls/ca.crt /usr/local/share/ca-certificates/eltanor-mail-ca.crt && update-ca-certificates
 fi
 pkill -f stubs/smtp_server.py || true
 nohup /usr/bin/python3 stubs/smtp_server.py > /tmp/eltanor-smtp.log 2>&1 &
