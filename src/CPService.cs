@@ -228,6 +228,8 @@ namespace EltaNor
             if (conn.State == ConnectionState.Closed)
             {
                 conn.Open();
+                try
+                {
                 SqlDataReader rdr = cmd.ExecuteReader();
                 while (rdr.Read())
                 {
@@ -262,19 +264,19 @@ namespace EltaNor
                     message.IsBodyHtml = true;
                     string img = HostingEnvironment.ApplicationPhysicalPath + "images\\EmplDocs\\";
 
-                    message.Attachments.Add(new Attachment(img + empl.pancerti));
+                    message.Attachments.Add(new Attachment(img + Path.GetFileName(empl.pancerti.Replace('\\', '/'))));
                     if (DTRera.Rows.Count > 0)
                     {
                         foreach (DataRow row in DTRera.Rows)
                         {
-                            message.Attachments.Add(new Attachment(img + row["reracerti"].ToString()));
+                            message.Attachments.Add(new Attachment(img + Path.GetFileName(row["reracerti"].ToString().Replace('\\', '/'))));
                         }
                     }
                     if (DTGst.Rows.Count > 0)
                     {
                         foreach (DataRow row in DTGst.Rows)
                         {
-                            message.Attachments.Add(new Attachment(img + row["gstcerti"].ToString()));
+                            message.Attachments.Add(new Attachment(img + Path.GetFileName(row["gstcerti"].ToString().Replace('\\', '/'))));
                         }
                     }
                     string path = HostingEnvironment.ApplicationPhysicalPath;
@@ -289,13 +291,18 @@ namespace EltaNor
                     .Replace("user_regaddress", empl.registered_address)
                     .Replace("user_pan", empl.Pan_No);
                     smtp.Port = Convert.ToInt32(25);
-                    smtp.Credentials = new NetworkCredential("partnerconnect@partners.example", "<smtp-password>");
+                    smtp.Credentials = new NetworkCredential("partnerconnect@partners.example", ConfigurationManager.AppSettings["SmtpPassword"]);
                     smtp.EnableSsl = true;
                     smtp.Send(message);
                     reader.Close();
 
                     return "success";
                    
+                }
+                }
+                finally
+                {
+                    conn.Close();
                 }
             }
             conn.Close();
@@ -447,12 +454,12 @@ namespace EltaNor
                     for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                     {
                         Empanelment objapi = new Empanelment();
-                        objapi.Password = Convert.ToString(ds.Tables[0].Rows[i]["password"]);
+                        objapi.Password = "null";
                         objapi.Name = Convert.ToString(ds.Tables[0].Rows[i]["Name"]);
                         objapi.status = "success";
                         
-                        list.Add(objapi);
                         SendMail(Convert.ToString(ds.Tables[0].Rows[i]["Name"]),Email,Convert.ToString(ds.Tables[0].Rows[i]["Password"]));
+                        list.Add(objapi);
                     }
                     return list.ToArray();
                 }
@@ -493,7 +500,7 @@ namespace EltaNor
                 StreamReader reader = new StreamReader(HostingEnvironment.MapPath("~/Mailer/forget_mail.html"));
                 message.Body = reader.ReadToEnd().Replace("user_name", name).Replace("user_pwd", pwd);
                 smtp.Port = Convert.ToInt32(25);
-                smtp.Credentials = new NetworkCredential("partnerconnect@partners.example", "<smtp-password>");
+                smtp.Credentials = new NetworkCredential("partnerconnect@partners.example", ConfigurationManager.AppSettings["SmtpPassword"]);
                 smtp.EnableSsl = true;
                 smtp.Send(message);
                 reader.Close();
@@ -501,7 +508,7 @@ namespace EltaNor
             }
             catch (Exception ex)
             {
-               
+                throw;
             }
         }
 

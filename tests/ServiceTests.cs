@@ -172,6 +172,12 @@ namespace EltaNor.Tests
                 Assert.Contains("filename=" + file, mail);
                 Assert.Contains(Convert.ToBase64String(Encoding.UTF8.GetBytes("scan of " + file)), mail);
             }
+
+            // The connection goes back to the pool: a second empanelment opens no new session.
+            string sessions = "SELECT COUNT(*) FROM information_schema.PROCESSLIST WHERE USER = 'eltanor'";
+            long open = Sql(sessions);
+            Http.PostAsync(Service + "InsertEmpl", new StringContent(body, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
+            Assert.Equal(open, Sql(sessions));
         }
 
         [Fact]
@@ -182,6 +188,7 @@ namespace EltaNor.Tests
 
             var row = Get("ForgotPassword?Email=" + email).EnumerateArray().Single();
             Assert.Equal("success", row.GetProperty("status").GetString());
+            Assert.Equal("null", row.GetProperty("Password").GetString());
             string mail = MailsTo(email).Single();
             Assert.Contains("To: " + email, mail);
             Assert.Contains("Kiran Patil", mail);
