@@ -16,7 +16,6 @@ namespace EltaNor
     public class CPService : ICPService1
     {
         SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["eltaNorConnectionString"].ToString());
-        string constring = ConfigurationManager.ConnectionStrings["eltaNorConnectionString"].ConnectionString;
         #region sharethis
 
         public ContactUs[] GetContactUsjson(string projectid)
@@ -193,7 +192,6 @@ namespace EltaNor
             DataTable DTGst = new DataTable();
             if (empl.GstDoc.Count > 0) DTGst = ToDataTable(empl.GstDoc);
             string EmplID = "";
-            string resEmplID = "";
             SqlCommand cmd = new SqlCommand("SP_InsertEmplDetails", conn);
             cmd.Parameters.AddWithValue("@company", empl.Company_Name);
             cmd.Parameters.AddWithValue("@entitytype", empl.entity_type);
@@ -279,7 +277,6 @@ namespace EltaNor
                             message.Attachments.Add(new Attachment(img + Path.GetFileName(row["gstcerti"].ToString().Replace('\\', '/'))));
                         }
                     }
-                    string path = HostingEnvironment.ApplicationPhysicalPath;
                     StreamReader reader = new StreamReader(HostingEnvironment.MapPath("~/Mailer/admin_mail.html"));
                     message.Body = reader.ReadToEnd()
                     .Replace("user_name", empl.Name)
@@ -290,7 +287,7 @@ namespace EltaNor
                     .Replace("user_commaddress", empl.communication_address)
                     .Replace("user_regaddress", empl.registered_address)
                     .Replace("user_pan", empl.Pan_No);
-                    smtp.Port = Convert.ToInt32(25);
+                    smtp.Port = 25;
                     smtp.Credentials = new NetworkCredential("partnerconnect@partners.example", ConfigurationManager.AppSettings["SmtpPassword"]);
                     smtp.EnableSsl = true;
                     smtp.Send(message);
@@ -496,10 +493,9 @@ namespace EltaNor
                 message.To.Add(email);
                 message.Subject = "Password Mailer";
                 message.IsBodyHtml = true;
-                string path = HostingEnvironment.ApplicationPhysicalPath;
                 StreamReader reader = new StreamReader(HostingEnvironment.MapPath("~/Mailer/forget_mail.html"));
                 message.Body = reader.ReadToEnd().Replace("user_name", name).Replace("user_pwd", pwd);
-                smtp.Port = Convert.ToInt32(25);
+                smtp.Port = 25;
                 smtp.Credentials = new NetworkCredential("partnerconnect@partners.example", ConfigurationManager.AppSettings["SmtpPassword"]);
                 smtp.EnableSsl = true;
                 smtp.Send(message);
