@@ -16,7 +16,7 @@ namespace EltaNor
     public class CPService : ICPService1
     {
         SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["eltaNorConnectionString"].ToString());
-        #region sharethis
+        #region Project
 
         public ContactUs[] GetContactUsjson(string projectid)
         {

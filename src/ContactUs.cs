@@ -6,8 +6,9 @@ using System.Data.SqlTypes;
 namespace EltaNor
 {
     /// <summary>
-    /// Contact request from a client. It has the same shape as ContructionStatus minus image, month
-    /// and year, but it is a separate contract, so each can change without affecting the other.
+    /// Contact details of one project, as GetContactUsjson answers them. It has the same shape as
+    /// ContructionStatus minus image, month and year, but it is a separate contract, so each can change
+    /// without affecting the other.
     /// </summary>
     [DataContract]
     public class ContactUs
